@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace PELMEVEL.Common
+{
+    /// <summary>
+    /// Single database singleton shared across the game.
+    /// </summary>
+    public abstract class BaseDatabaseBehaviour : Singleton<BaseDatabaseBehaviour>
+    {
+    }
+}
