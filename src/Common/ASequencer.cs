@@ -48,7 +48,7 @@ namespace PELMEVEL.Common
 
         protected virtual void OnDisable() 
         {
-            _enabled = true;
+            _enabled = false;
         }
 
         protected virtual void Update()

@@ -197,8 +197,6 @@ namespace Memory
 
                         m_pairFound++;
 
-                        // Only a match clears the kept selection; after a mismatch the previous
-                        // selection stays set.
                         m_selectedCard = null;
 
                         // Quando non abbiamo più coppie Win!!!
@@ -217,6 +215,9 @@ namespace Memory
                         // FAILED
                         m_selectedCard.Failed();
                         card.Failed();
+
+                        // Both cards are face down again, so neither stays selected.
+                        m_selectedCard = null;
                     }
                 }
                 else

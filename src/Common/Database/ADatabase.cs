@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace PELMEVEL.Common.Database
+{
+    /// <summary>
+    /// Base of the settings assets.
+    /// </summary>
+    public abstract class ADatabase : ScriptableObject
+    {
+    }
+}

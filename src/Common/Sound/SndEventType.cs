@@ -1,0 +1,7 @@
+namespace PELMEVEL.Common.Sound
+{
+    public enum SndEventType
+    {
+        Main_Music
+    }
+}

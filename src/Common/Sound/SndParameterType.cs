@@ -1,0 +1,7 @@
+namespace PELMEVEL.Common.Sound
+{
+    public enum SndParameterType
+    {
+        MusicProgressionLabel
+    }
+}
