@@ -33,8 +33,11 @@ namespace PELMEVEL.Player
             SceneManager.sceneUnloaded += scene => Console.WriteLine($"scene unloaded: {scene.name}");
             Application.quitting += () =>
             {
+                if (!HasQuit)
+                {
+                    Console.WriteLine("application quit");
+                }
                 HasQuit = true;
-                Console.WriteLine("application quit");
             };
 
             SceneManager.LoadScene("EntryPoint");

@@ -89,13 +89,15 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Destroys every object and forgets scenes, listeners and input, for a new start.</summary>
+        /// <summary>Forgets every object, scene, listener and input, for a new start; no script runs.</summary>
         public static void Reset()
         {
-            foreach (GameObject go in objects.ToArray())
+            foreach (GameObject go in objects)
             {
-                DestroyNow(go);
+                go.destroyed = true;
+                go.components.ForEach(component => component.destroyed = true);
             }
+            objects.Clear();
             Scenes.Clear();
             loadedScenes.Clear();
             pendingLoads.Clear();
@@ -187,8 +189,12 @@ namespace UnityEngine
         private static void DestroyNow(Object obj)
         {
             GameObject go = obj as GameObject;
-            Component[] components = go != null ? go.components.ToArray() : new[] { (Component)obj };
-            if (go != null)
+            if (obj.destroyed)
+            {
+                return;
+            }
+            Component[] components = go is null ? new[] { (Component)obj } : go.components.ToArray();
+            if (go is object)
             {
                 foreach (Transform child in go.transform.children.ToArray())
                 {
@@ -198,10 +204,6 @@ namespace UnityEngine
 
             foreach (Component component in components)
             {
-                if (component.destroyed)
-                {
-                    continue;
-                }
                 if (component.enableCalled)
                 {
                     component.enableCalled = false;
@@ -215,7 +217,7 @@ namespace UnityEngine
                 component.gameObject.components.Remove(component);
             }
 
-            if (go != null && !go.destroyed)
+            if (go is object)
             {
                 go.destroyed = true;
                 go.transform.parent?.children.Remove(go.transform);
