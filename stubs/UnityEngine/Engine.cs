@@ -58,7 +58,7 @@ namespace UnityEngine
             }
             Input.NextFrame();
 
-            foreach (Behaviour behaviour in LiveBehaviours())
+            foreach (Behaviour behaviour in AllBehaviours())
             {
                 if (!behaviour.started && IsLive(behaviour))
                 {
@@ -67,7 +67,7 @@ namespace UnityEngine
                 }
             }
             Broadcast("Update");
-            foreach (Behaviour behaviour in LiveBehaviours())
+            foreach (Behaviour behaviour in AllBehaviours())
             {
                 if (behaviour is NavMeshAgent agent && IsLive(agent))
                 {
@@ -142,7 +142,7 @@ namespace UnityEngine
 
         private static bool IsLive(Behaviour behaviour) => behaviour && behaviour.awoken && behaviour.enabled && behaviour.gameObject.activeInHierarchy;
 
-        private static List<Behaviour> LiveBehaviours()
+        private static List<Behaviour> AllBehaviours()
         {
             List<Behaviour> behaviours = new List<Behaviour>();
             foreach (GameObject go in objects)
@@ -154,7 +154,7 @@ namespace UnityEngine
 
         private static void Broadcast(string message)
         {
-            foreach (Behaviour behaviour in LiveBehaviours())
+            foreach (Behaviour behaviour in AllBehaviours())
             {
                 if (behaviour.started && IsLive(behaviour))
                 {
