@@ -58,7 +58,7 @@ namespace UnityEngine
             }
             Input.NextFrame();
 
-            foreach (Behaviour behaviour in AllBehaviours())
+            foreach (Behaviour behaviour in Object.FindObjectsOfType<Behaviour>(true))
             {
                 if (!behaviour.started && IsLive(behaviour))
                 {
@@ -67,7 +67,7 @@ namespace UnityEngine
                 }
             }
             Broadcast("Update");
-            foreach (Behaviour behaviour in AllBehaviours())
+            foreach (Behaviour behaviour in Object.FindObjectsOfType<Behaviour>(true))
             {
                 if (behaviour is NavMeshAgent agent && IsLive(agent))
                 {
@@ -142,19 +142,9 @@ namespace UnityEngine
 
         private static bool IsLive(Behaviour behaviour) => behaviour && behaviour.awoken && behaviour.enabled && behaviour.gameObject.activeInHierarchy;
 
-        private static List<Behaviour> AllBehaviours()
-        {
-            List<Behaviour> behaviours = new List<Behaviour>();
-            foreach (GameObject go in objects)
-            {
-                behaviours.AddRange(go.GetComponents<Behaviour>());
-            }
-            return behaviours;
-        }
-
         private static void Broadcast(string message)
         {
-            foreach (Behaviour behaviour in AllBehaviours())
+            foreach (Behaviour behaviour in Object.FindObjectsOfType<Behaviour>(true))
             {
                 if (behaviour.started && IsLive(behaviour))
                 {
