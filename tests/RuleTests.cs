@@ -101,6 +101,11 @@ namespace PELMEVEL.Tests
             Assert.False(actorPath.HasReachLastLocator);
             Assert.Equal(Vector3.zero, actorPath.GetDirectionFromCurrentLocator(new Vector3(5.5f, 0f, 5f)));
             Assert.True(actorPath.HasReachLastLocator);
+
+            Assert.Equal(10f, path.GetComponent<Path>().GetTotalLength());
+            new GameObject("Locator").transform.SetParent(path.transform);
+            path.GetComponent<Path>().TryGetChildsIfNeeded();
+            Assert.Equal(10f + Vector3.Distance(new Vector3(5f, 0f, 5f), Vector3.zero), path.GetComponent<Path>().GetTotalLength(), 3);
         }
 
         [Fact]
@@ -109,6 +114,9 @@ namespace PELMEVEL.Tests
             Play();
             Assert.True(GameManager.Instance.TryGetGameModeAsState((int)GameModeIndex.Quit, out AGameMode quit));
             Assert.IsType<QuitGameMode>(quit);
+            Assert.True(quit.Equals(quit));
+            Assert.False(quit.Equals(GameManager.Instance.CurrentGameMode));
+            Assert.False(quit.Equals((AGameMode)null));
             Assert.False(GameManager.Instance.TryGetGameModeAsState(7, out AGameMode none));
             Assert.Null(none);
 

@@ -89,7 +89,7 @@ namespace PELMEVEL.Common
         #region IComparable Interface Methods
         public int CompareTo(AGameMode other)
         {
-            if(other == null || GetType() == other.GetType())
+            if(other == null || GetType() != other.GetType())
             {
                 return 1;
             }
@@ -101,7 +101,7 @@ namespace PELMEVEL.Common
         #region IEquatable Interface Methods
         public bool Equals(AGameMode other)
         {
-            return other.CompareTo(other) == 0 ? true : false;
+            return CompareTo(other) == 0 ? true : false;
         }
         #endregion
     }

@@ -24,6 +24,14 @@ namespace PELMEVEL.Common
             if(currentState != null)
             {
                 _nextStateIndex = stateIndex;
+
+                // A mode still waiting for its scenes to unload is not exited again; the newest
+                // request is entered once they are gone.
+                if(_sceneUnloadedCount > 0)
+                {
+                    return;
+                }
+
                 // Expects Exit to unload exactly this many scenes; any scene unload decrements the
                 // count.
                 _sceneUnloadedCount = (currentState as AGameMode).ScenesDependencies.Count;

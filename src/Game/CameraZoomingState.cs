@@ -50,9 +50,7 @@ namespace PELMEVEL.Game
 
             // A positive scroll moves toward MinOffset and any other value moves toward MaxOffset.
             Vector3 l_targetZoomPos = camController.PreviousScrollValue > 0f ? camController.MinOffset.localPosition : camController.MaxOffset.localPosition;
-            // The check reads the world position while the lerp writes the local position, so the
-            // two only agree when the parent has no offset.
-            if (!camController.transform.position.Equality(l_targetZoomPos, camController.ZoomFidelityEquality))
+            if (!camController.transform.localPosition.Equality(l_targetZoomPos, camController.ZoomFidelityEquality))
             {
                 camController.transform.localPosition = Vector3.Lerp(
                     camController.transform.localPosition,

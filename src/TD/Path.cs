@@ -104,13 +104,14 @@ namespace PELMEVEL.TD
                     }
                 }
 
+                _totalLength = 0;
                 GetTotalLength();
             }
         }
 
         /// <summary>
-        /// Zero means not computed yet, so the cached total is kept even after the list is rebuilt;
-        /// a path whose length is really zero is summed on every call.
+        /// Zero means not computed yet, so a rebuilt list is summed again; a path whose length is
+        /// really zero is summed on every call.
         /// </summary>
         public float GetTotalLength()
         {

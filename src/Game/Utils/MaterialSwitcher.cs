@@ -28,6 +28,12 @@ namespace PELMEVEL.Game.Utils
         {
             CheckInitialization();
 
+            // Without a MeshRenderer the switcher is disabled and has nothing to switch.
+            if(_meshRenderer == null)
+            {
+                return;
+            }
+
             if(_isSwitched == false)
             {
                 // Saved from materials, which gives per-renderer instances, then restored through
