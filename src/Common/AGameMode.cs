@@ -101,7 +101,7 @@ namespace PELMEVEL.Common
         #region IEquatable Interface Methods
         public bool Equals(AGameMode other)
         {
-            return CompareTo(other) == 0 ? true : false;
+            return CompareTo(other) == 0;
         }
         #endregion
     }

@@ -72,7 +72,7 @@ namespace PELMEVEL.Common
             _sm.Initialize((int)GameModeIndex.Start, false);
         }
 
-        protected abstract System.Collections.Generic.Dictionary<int, AState> ConstructGameMode();
+        protected abstract Dictionary<int, AState> ConstructGameMode();
         #endregion
     }
 }

@@ -38,7 +38,7 @@ namespace PELMEVEL.Game
 
                     // Moves only when a path can be computed, so clicks on unreachable ground are
                     // ignored.
-                    if(_agent.CalculatePath(destinationPos, new UnityEngine.AI.NavMeshPath()))
+                    if(_agent.CalculatePath(destinationPos, new NavMeshPath()))
                     {
                         _agent.SetDestination(destinationPos);
                     }
