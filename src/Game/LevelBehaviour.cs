@@ -118,21 +118,21 @@ namespace PELMEVEL.Game
         private IEnumerator OnEndGameFade()
         {
             // Counts elapsed time upward; alpha is elapsed/duration, e.g. 2.5 s of 5 s gives 0.5.
-            float remainingTime = 0f;
+            float elapsedTime = 0f;
 
-            while(remainingTime < _endGameFadeDuration)
+            while(elapsedTime < _endGameFadeDuration)
             {
-                remainingTime += Time.deltaTime;
+                elapsedTime += Time.deltaTime;
 
                 // Clamped so the last frame sets alpha to exactly 1.
-                if(remainingTime > _endGameFadeDuration)
+                if(elapsedTime > _endGameFadeDuration)
                 {
-                    remainingTime = _endGameFadeDuration;
+                    elapsedTime = _endGameFadeDuration;
                 }
 
-                Debug.Log(" FEF WEFW" + remainingTime / _endGameFadeDuration);
+                Debug.Log(" FEF WEFW" + elapsedTime / _endGameFadeDuration);
 
-                _endGameImage.alpha = remainingTime / _endGameFadeDuration;
+                _endGameImage.alpha = elapsedTime / _endGameFadeDuration;
 
                 yield return null;
             }

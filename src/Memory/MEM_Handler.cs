@@ -99,8 +99,8 @@ namespace Memory
                 }
 
                 // 2
-                int l_id;
-                int i_id;
+                int l_firstId;
+                int l_secondId;
                 int l_nextIndex;
                 // Each pick removes its id from the pool, so no slot gets two faces and every slot
                 // up to 2 * m_cardDefs.Length - 1 is dealt exactly once.
@@ -108,15 +108,15 @@ namespace Memory
                 {
                     // Prima carta
                     l_nextIndex = Random.Range(0, l_ids.Count);
-                    i_id = l_ids[l_nextIndex];
+                    l_firstId = l_ids[l_nextIndex];
                     l_ids.RemoveAt(l_nextIndex);
-                    AddCard(m_cards[i_id], c.m_first);
+                    AddCard(m_cards[l_firstId], c.m_first);
 
                     // Seconda Carta
                     l_nextIndex = Random.Range(0, l_ids.Count);
-                    l_id = l_ids[l_nextIndex];
+                    l_secondId = l_ids[l_nextIndex];
                     l_ids.RemoveAt(l_nextIndex);
-                    AddCard(m_cards[l_id], c.m_second);
+                    AddCard(m_cards[l_secondId], c.m_second);
                 }
             }
         }
