@@ -71,14 +71,12 @@ namespace PELMEVEL.Common
             UpdateKeyDataState(ref _shortcut1);
             UpdateKeyDataState(ref _shortcut2);
             UpdateKeyDataState(ref _shortcut3);
-            UpdateKeyDataState(ref _shortcut3);
             UpdateKeyDataState(ref _shortcut4);
             UpdateKeyDataState(ref _shortcut5);
             UpdateKeyDataState(ref _shortcut6);
             UpdateKeyDataState(ref _shortcut7);
             UpdateKeyDataState(ref _shortcut8);
             UpdateKeyDataState(ref _shortcut9);
-            UpdateKeyDataState(ref _shortcut0);
 
             UpdateAxisDataState(ref _mouseScrollWheel);
             UpdateAxisDataState(ref _mouseX);
@@ -118,7 +116,7 @@ namespace PELMEVEL.Common
         }
 
         /// <summary>
-        /// ref is needed for writes to reach the field if KeyData is a struct.
+        /// ref is needed for the writes to reach the field, as KeyData is a struct.
         /// </summary>
         private void UpdateKeyDataState(ref KeyData keyData)
         {
