@@ -15,7 +15,7 @@ using Xunit;
 namespace PELMEVEL.Tests
 {
     /// <summary>
-    /// The jobs, played through the player as a user types them, with seed 1.
+    /// The game, played through the player as a user types it, with seed 1.
     /// </summary>
     public class GameTests
     {

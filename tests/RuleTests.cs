@@ -12,7 +12,7 @@ using static PELMEVEL.Tests.GameTests;
 namespace PELMEVEL.Tests
 {
     /// <summary>
-    /// The common parts' jobs, and the rules that the game rests on.
+    /// The common parts, and the rules that the game rests on.
     /// </summary>
     public class RuleTests
     {
