@@ -34,12 +34,12 @@ namespace PELMEVEL.Tests
             Engine.SetKey(KeyCode.Mouse1, true);
             Engine.SetKey(KeyCode.Alpha3, true);
             Engine.SetAxis("Mouse ScrollWheel", 0.5f);
-            Engine.Step(0.1f);
+            Engine.Step(Commands.FrameTime);
             Assert.True(input.MouseRightClick.pressed && input.MouseRightClick.held && input.Shortcut3.pressed);
             Assert.Equal(0.5f, input.MouseScrollWheel.value);
 
             Engine.SetKey(KeyCode.Mouse1, false);
-            Engine.Step(0.1f);
+            Engine.Step(Commands.FrameTime);
             Assert.True(input.MouseRightClick.released && !input.MouseRightClick.held);
             Assert.True(input.Shortcut3.held && !input.Shortcut3.pressed);
         }
@@ -55,7 +55,7 @@ namespace PELMEVEL.Tests
                 GameScenes.Serialize(go.GetComponent<ASequencer>(), ("_sequences", new List<ASequence> { go.GetComponent<CountingSequence>(), go.GetComponent<OtherSequence>() }));
             };
             SceneManager.LoadScene("Sequences", LoadSceneMode.Additive);
-            Engine.Step(0.1f);
+            Engine.Step(Commands.FrameTime);
             ASequencer sequencer = go.GetComponent<ASequencer>();
             CountingSequence first = go.GetComponent<CountingSequence>();
             OtherSequence second = go.GetComponent<OtherSequence>();
@@ -71,7 +71,7 @@ namespace PELMEVEL.Tests
             sequencer.GoToSequence<OtherSequence>();
             sequencer.GoToSequence<CountingSequence>();
             sequencer.GoToSequence<OtherSequence>();
-            Engine.Step(0.1f);
+            Engine.Step(Commands.FrameTime);
 
             Assert.Equal(1, exits);
             Assert.Equal(1, enters);
@@ -150,7 +150,7 @@ namespace PELMEVEL.Tests
         public void Timer_CallsBackOnceAndReachesExactlyOneAtItsEnd()
         {
             Engine.Reset();
-            Engine.Step(0.1f);
+            Engine.Step(Commands.FrameTime);
             int stops = 0;
             Timer timer = new Timer(0.25f, true);
             timer.OnStopCallback += () => stops++;
