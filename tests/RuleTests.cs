@@ -150,7 +150,7 @@ namespace PELMEVEL.Tests
         public void Timer_CallsBackOnceAndReachesExactlyOneAtItsEnd()
         {
             Engine.Reset();
-            Engine.Step(Commands.FrameTime);
+            Engine.Step(0.1f);
             int stops = 0;
             Timer timer = new Timer(0.25f, true);
             timer.OnStopCallback += () => stops++;
